@@ -2,7 +2,6 @@ using System;
 using CelloSaaS.Configuration;
 using CelloSaaS.Model.ViewManagement;
 using ProjectManagement.Model;
-using CelloSaaS.ServiceProxies.EmailManagement;
 using CelloSaaS.Library;
 using CelloSaaS.ServiceProxies.UserManagement;
 using ProjectManagement.Helper;

@@ -4,17 +4,9 @@ using System.Linq;
 using CelloSaaS.Library.Helpers;
 using CelloSaaS.Model;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CelloSaaS.Model.UserIdentity;
-using CelloSaaS.Model.UserManagement;
 using System.Runtime.CompilerServices;
-using CelloSaaS.Services.ServiceEventManagement;
 using System.Xml.Serialization;
-using CelloSaaS.DataManagement;
-using CelloSaaS.Model.DataPortalConfiguration;
-using CelloSaaS.DataManagement.Impl;
-using CelloSaaS.Library.Logging;
 using CelloSaaS.ServiceProxies.UserManagement;
-using CelloSaaS.ServiceProxies.EmailManagement;
 
 namespace ProjectManagement.Helper
 {

@@ -5,8 +5,6 @@ namespace ProjectManagement.Services
     using CelloSaaS.Library;
     using CelloSaaS.Library.DataAccessLayer;
     using CelloSaaS.Library.Exceptions;
-    using CelloSaaS.Library.Helpers.ExceptionHandling;
-    using CelloSaaS.Model.AccessControlManagement;
     using CelloSaaS.ServiceContracts.LicenseManagement;
     using CelloSaaS.ServiceProxies.AccessControlManagement;
     using CelloSaaS.ServiceProxies.LicenseManagement;
@@ -22,7 +20,6 @@ namespace ProjectManagement.Services
     using Model;
     using ServiceContracts;
     using CelloSaaS.DAL;
-    using CelloSaaS.ServiceContracts.UserManagement;
 
     #endregion
 

@@ -8,7 +8,6 @@ using System.Linq;
 using CelloSaaS.DAL;
 using CelloSaaS.Library;
 using CelloSaaS.Library.DataAccessLayer;
-using CelloSaaS.ServiceContracts.TenantManagement;
 using CelloSaaS.ServiceProxies.AccessControlManagement;
 using ProjectManagement.DAL;
 using ProjectManagement.Model;
