@@ -6,8 +6,6 @@ using ProjectManagement.Model;
 using ProjectManagementViewModel;
 using Xunit;
 
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace ProjectManagement.Tests
 {
     public class ConfigurationTests

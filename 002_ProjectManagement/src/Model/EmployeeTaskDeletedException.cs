@@ -3,7 +3,7 @@ using System;
 namespace ProjectManagement.Model
 {
     /// <summary>
-    /// Thrown by EmployeeTaskService.DeleteEmployeeTask when IsTaskRejected returns true for the
+    /// Thrown by EmployeeTaskService.DeleteEmployeeTask when IsTaskRejected returns false for the
     /// assignment, so the row is left untouched. It is raised inside the try block but is not one
     /// of the caught types, so it reaches the caller as is.
     /// </summary>

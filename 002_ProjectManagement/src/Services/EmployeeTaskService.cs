@@ -33,7 +33,7 @@ namespace ProjectManagement.Services
             if (!AccessControlProxy.CheckTenantAccessPrivilege(UserIdentity.UserId, "Search_EmployeeTask", UserIdentity.TenantID))
             {
                 // Raised when the Search_EmployeeTask privilege is missing.
-                throw new UnauthorizedAccessException("You do not have permission to create Project!");
+                throw new UnauthorizedAccessException("You do not have permission to search employee tasks!");
             }
 
             try
@@ -191,9 +191,10 @@ namespace ProjectManagement.Services
             {
                 IEmployeeTaskDAL employeeTaskDAL = DALImplementationFactory.Resolve<IEmployeeTaskDAL>();
 
-                // A true result blocks the delete. No row is read or removed in that case.
+                // Only an assignment the employee has rejected may be deleted. No row is read or
+                // removed otherwise.
                 bool taskstatus = employeeTaskDAL.IsTaskRejected(employeeTaskId);
-                if (taskstatus == true)
+                if (taskstatus == false)
                 {
                     throw new EmployeeTaskDeletedException("You have only permission for delete task which is rejected by employee");
                 }

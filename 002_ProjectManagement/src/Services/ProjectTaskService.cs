@@ -228,7 +228,7 @@ namespace ProjectManagement.Services
 
                     if (projectTaskSearchCondition.projectTaskIds != null && projectTaskSearchCondition.projectTaskIds.Count > 0)
                     {
-                        projectTasks = projectTasks.Where(c => projectTaskSearchCondition.projectTaskIds.Contains(c.ProjectId));
+                        projectTasks = projectTasks.Where(c => projectTaskSearchCondition.projectTaskIds.Contains(c.Id));
                     }
 
                     // The keys are Id strings. ToDictionary throws ArgumentException if two tasks
@@ -303,12 +303,14 @@ namespace ProjectManagement.Services
                     EmployeeId = employeeId,
                     TenantId = tenantId
                 });
-                // Only the employee and tenant are used to find the assignments here.
+                // The employee's assignments are found by employee and tenant; only the tasks of
+                // the given project are kept.
                 if (employeeTask != null && employeeTask.Count > 0 && employeeTask.Values.Count > 0)
                 {
                     // Distinct uses ProjectTask equality. Entries that are not equal but carry the
                     // same Id would make ToDictionary throw.
                     return employeeTask.Values.Select(c => c.ProjectTask)
+                        .Where(c => c.ProjectId == projectId)
                         .Distinct()
                         .ToDictionary<ProjectTask, string, ProjectTask>(c => c.Id.ToString(), c => c);
                 }

@@ -195,10 +195,9 @@ namespace ProjectManagement.SqlDAL
         {
             using (var cntx = GetContext())
             {
-                // The parameter is compared with ProjectTaskId, so this returns true when any
-                // assignment of that task has the status text "Rejected". The match is by exact
+                // True when this assignment has the status text "Rejected". The match is by exact
                 // string.
-                return cntx.EmployeeTasks.Where(c => c.ProjectTaskId.Equals(employeeTaskId)).Any(c => c.TaskStatus.Equals("Rejected"));
+                return cntx.EmployeeTasks.Where(c => c.Id.Equals(employeeTaskId)).Any(c => c.TaskStatus.Equals("Rejected"));
             }
         }
     }
