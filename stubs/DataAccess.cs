@@ -48,16 +48,13 @@ namespace CelloSaaS.Library.DataAccessLayer
     }
 
     /// <summary>
-    /// A SQL statement with its parameters, run on the named connection.
+    /// A SQL statement with its parameters; DBAccess runs it on the connection it names.
     /// </summary>
     public abstract class DataQuery
     {
         protected DataQuery(string connectionStringName)
         {
-            ConnectionStringName = connectionStringName;
         }
-
-        public string ConnectionStringName { get; private set; }
 
         internal Dictionary<string, object> Parameters { get; } = new Dictionary<string, object>();
 
@@ -134,23 +131,17 @@ namespace CelloSaaS.Library.DataAccessLayer
     /// </summary>
     public class FetchQuery : DataQuery
     {
+        private readonly string tenantId;
+
         public FetchQuery(string entityName, FetchType fetchType, string connectionStringName, string tenantId)
             : base(connectionStringName)
         {
-            EntityName = entityName;
-            FetchType = fetchType;
-            TenantId = tenantId;
+            this.tenantId = tenantId;
             if (!string.IsNullOrEmpty(tenantId))
             {
                 AddParameter("@operationalTenantId", tenantId);
             }
         }
-
-        public string EntityName { get; private set; }
-
-        public FetchType FetchType { get; private set; }
-
-        public string TenantId { get; private set; }
 
         public StringBuilder SelectCondition { get; set; }
 
@@ -160,7 +151,7 @@ namespace CelloSaaS.Library.DataAccessLayer
         {
             get
             {
-                if (string.IsNullOrEmpty(TenantId))
+                if (string.IsNullOrEmpty(tenantId))
                 {
                     return SelectCondition + " WHERE " + FilterCondition;
                 }

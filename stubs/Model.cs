@@ -208,11 +208,8 @@ namespace CelloSaaS.DAL
     {
         public DataUpdateRequest(string identifier, TenantTransactionalEntity entity)
         {
-            Identifier = identifier;
             Entity = entity;
         }
-
-        public string Identifier { get; private set; }
 
         public TenantTransactionalEntity Entity { get; private set; }
     }
@@ -221,16 +218,10 @@ namespace CelloSaaS.DAL
     {
         public DataDeleteRequest(string identifier, TenantTransactionalEntity entity, string tenantId)
         {
-            Identifier = identifier;
             Entity = entity;
-            TenantId = tenantId;
         }
 
-        public string Identifier { get; private set; }
-
         public TenantTransactionalEntity Entity { get; private set; }
-
-        public string TenantId { get; private set; }
     }
 
     /// <summary>
