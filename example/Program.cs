@@ -38,9 +38,10 @@ namespace Example
             EntityConfig entities = new EntityConfig();
             DataViewConfigExpression dataViews = new DataViewConfigExpression();
             RuleConfig rules = new RuleConfig();
-            foreach (Type type in new[] { typeof(Project).Assembly, typeof(ProjectManagementViewModel.ProjectTaskGrid).Assembly }.SelectMany(a => a.GetTypes()).Where(t => t.IsClass && !t.IsAbstract))
+            Type[] configuratorTypes = { typeof(IModuleConfigurator), typeof(IEntityConfigurator), typeof(IDataViewConfigurator), typeof(IRuleConfigurator) };
+            foreach (Type type in new[] { typeof(Project).Assembly, typeof(ProjectManagementViewModel.ProjectTaskGrid).Assembly }.SelectMany(a => a.GetTypes()).Where(t => !t.IsAbstract && configuratorTypes.Any(c => c.IsAssignableFrom(t))))
             {
-                object configurator = type.GetInterfaces().Any(i => i.Namespace == "CelloSaaS.Configuration" || i == typeof(IRuleConfigurator)) ? Activator.CreateInstance(type) : null;
+                object configurator = Activator.CreateInstance(type);
                 (configurator as IModuleConfigurator)?.Configure(modules);
                 (configurator as IEntityConfigurator)?.Configure(entities);
                 (configurator as IDataViewConfigurator)?.Configure(dataViews);
