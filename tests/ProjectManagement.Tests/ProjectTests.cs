@@ -1,7 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using CelloSaaS.DAL;
 using CelloSaaS.ServiceContracts.LicenseManagement;
 using CelloSaaS.ServiceProxies.UserManagement;
+using ProjectManagement.DAL;
 using ProjectManagement.Helper;
 using ProjectManagement.Model;
 using ProjectManagement.ServiceProxies;
@@ -103,10 +108,29 @@ namespace ProjectManagement.Tests
         {
             TestHost.SignIn();
             Project row = TestHost.AddProjectRow("Private");
+            IProjectDAL adoDal = AdoProjectDal();
+            Assert.Equal(new[] { row.Id }, adoDal.Search(new DataSearchRequest(new ProjectSearchCondition())).Values.Select(p => p.Id));
 
             string otherTenant = TestHost.SignIn();
             Assert.Null(ProjectServiceProxy.GetProjectById(row.Id, otherTenant));
             Assert.Null(ProjectServiceProxy.SearchProject(new ProjectSearchCondition { ProjectName = "Private" }));
+            Assert.Empty(adoDal.Search(new DataSearchRequest(new ProjectSearchCondition())));
+        }
+
+        /// <summary>
+        /// The ADO project DAL, which reads tables named Project and ProjectTask: views give it the
+        /// shipped schema's rows.
+        /// </summary>
+        private static IProjectDAL AdoProjectDal()
+        {
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + Path.Combine(AppContext.BaseDirectory, "ProjectManagement.db")))
+            using (SQLiteCommand command = new SQLiteCommand("CREATE VIEW IF NOT EXISTS Project AS SELECT * FROM Projects; CREATE VIEW IF NOT EXISTS ProjectTask AS SELECT * FROM ProjectTasks;", connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+
+            return (IProjectDAL)Activator.CreateInstance(Type.GetType("ProjectManagement.SqlDAL.ProjectAdoDal, ProjectManagement"));
         }
 
         [Fact]

@@ -284,6 +284,10 @@ namespace ProjectManagement.SqlDAL
             sqlQuery.Append(projectSearchCondition.ProjectStatus.HasValue ?
                 (projectSearchCondition.ProjectStatus.Value ? " P.Status = 1" : " P.Status = 0 ") : "( P.Status = 1 OR P.Status = 0 ) ");
 
+            // Only the signed-in user's tenant's projects are searched.
+            sqlQuery.Append(" AND P.TenantId = @tenantId ");
+            DbHelper.AddParameter("@tenantId", UserIdentity.TenantID, database, command);
+
             if (!string.IsNullOrWhiteSpace(projectSearchCondition.ProjectName))
             {
                 sqlQuery.Append(" AND P.ProjectName LIKE @projectName ");
