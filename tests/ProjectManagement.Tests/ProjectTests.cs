@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
-using System.IO;
 using System.Linq;
 using CelloSaaS.DAL;
 using CelloSaaS.ServiceContracts.LicenseManagement;
@@ -123,13 +121,7 @@ namespace ProjectManagement.Tests
         /// </summary>
         private static IProjectDAL AdoProjectDal()
         {
-            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + Path.Combine(AppContext.BaseDirectory, "ProjectManagement.db")))
-            using (SQLiteCommand command = new SQLiteCommand("CREATE VIEW IF NOT EXISTS Project AS SELECT * FROM Projects; CREATE VIEW IF NOT EXISTS ProjectTask AS SELECT * FROM ProjectTasks;", connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-
+            TestHost.ExecuteSql("CREATE VIEW IF NOT EXISTS Project AS SELECT * FROM Projects; CREATE VIEW IF NOT EXISTS ProjectTask AS SELECT * FROM ProjectTasks;");
             return (IProjectDAL)Activator.CreateInstance(Type.GetType("ProjectManagement.SqlDAL.ProjectAdoDal, ProjectManagement"));
         }
 

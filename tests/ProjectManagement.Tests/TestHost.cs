@@ -65,16 +65,28 @@ namespace ProjectManagement.Tests
             return EmployeeTaskServiceProxy.AssignTask(new EmployeeTask { ProjectTaskId = projectTaskId, EmployeeId = employeeId, TenantId = UserIdentity.TenantID, CreatedBy = UserIdentity.UserId });
         }
 
-        private static string[] CreateDatabase()
+        /// <summary>
+        /// Runs SQL on the tests' database.
+        /// </summary>
+        public static void ExecuteSql(string sql)
         {
-            string path = Path.Combine(AppContext.BaseDirectory, "ProjectManagement.db");
-            File.Delete(path);
-            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + path))
-            using (SQLiteCommand command = new SQLiteCommand(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Model", "ProjectManagement.sql")), connection))
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + DatabasePath))
+            using (SQLiteCommand command = new SQLiteCommand(sql, connection))
             {
                 connection.Open();
                 command.ExecuteNonQuery();
             }
+        }
+
+        private static string DatabasePath
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "ProjectManagement.db"); }
+        }
+
+        private static string[] CreateDatabase()
+        {
+            File.Delete(DatabasePath);
+            ExecuteSql(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Model", "ProjectManagement.sql")));
 
             ModuleConfig modules = new ModuleConfig();
             new ProjectModuleConfigurator().Configure(modules);
