@@ -348,8 +348,7 @@ namespace ProjectManagement.Services
                 {
                     return null;
                 }
-                Dictionary<string, ProjectManagement.Model.Project> projects = this.SearchProject(new Model.ProjectSearchCondition { ProjectIds = projectIds});
-                return projects;
+                return this.SearchProject(new Model.ProjectSearchCondition { ProjectIds = projectIds});
             }
             catch (DbEntityValidationException ex)
             {

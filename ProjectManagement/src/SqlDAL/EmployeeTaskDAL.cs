@@ -141,8 +141,7 @@ namespace ProjectManagement.SqlDAL
 
                 // Keys are the Id strings. Id is unique, so ToDictionary cannot hit a duplicate
                 // key.
-                var taskDictionary = query.ToDictionary(c => c.Id.ToString(), c => c);
-                return taskDictionary;
+                return query.ToDictionary(c => c.Id.ToString(), c => c);
             }
         }
 

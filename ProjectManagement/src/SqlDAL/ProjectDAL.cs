@@ -146,9 +146,7 @@ namespace ProjectManagement.SqlDAL
 
                 // Keys are the Guid text of each Id, which is unique, so ToDictionary cannot hit a
                 // duplicate key.
-                Dictionary<string, Project> projectsDictionary = projects.ToDictionary(c => c.Id.ToString(), c => c);
-
-                return projectsDictionary;
+                return projects.ToDictionary(c => c.Id.ToString(), c => c);
             }
         }
 

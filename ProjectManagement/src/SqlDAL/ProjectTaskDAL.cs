@@ -119,8 +119,7 @@ namespace ProjectManagement.SqlDAL
                     projectTasks = projectTasks.Where(c => c.ProjectId.Equals(projectTaskSearchCondition.ProjectId));
                 }
 
-                Dictionary<string, ProjectTask> taskDictionary = projectTasks.ToDictionary(c => c.Id.ToString(), c => c);
-                return taskDictionary;
+                return projectTasks.ToDictionary(c => c.Id.ToString(), c => c);
             }
         }
 
