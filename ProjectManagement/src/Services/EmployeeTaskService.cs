@@ -104,8 +104,8 @@ namespace ProjectManagement.Services
                 IEmployeeTaskDAL employeeTaskDAL = DALImplementationFactory.Resolve<IEmployeeTaskDAL>();
                 // Duplicate check runs before a new Id is assigned, so it sees whatever Id the
                 // caller supplied.
-                bool taskStatus = employeeTaskDAL.IsTaskAssigned(employeeTask.Id, employeeTask.EmployeeId, employeeTask.ProjectTaskId);
-                if (taskStatus == true)
+                bool taskAssigned = employeeTaskDAL.IsTaskAssigned(employeeTask.Id, employeeTask.EmployeeId, employeeTask.ProjectTaskId);
+                if (taskAssigned == true)
                 {
                     // Thrown inside the try, but not caught by either handler, so the caller gets
                     // TaskAssignedException itself.
@@ -193,8 +193,8 @@ namespace ProjectManagement.Services
 
                 // Only an assignment the employee has rejected may be deleted. No row is read or
                 // removed otherwise.
-                bool taskstatus = employeeTaskDAL.IsTaskRejected(employeeTaskId);
-                if (taskstatus == false)
+                bool taskRejected = employeeTaskDAL.IsTaskRejected(employeeTaskId);
+                if (taskRejected == false)
                 {
                     throw new EmployeeTaskDeletedException("You have only permission for delete task which is rejected by employee");
                 }

@@ -98,10 +98,10 @@ namespace ProjectManagement.Services
             // The stored task's start date is the lower bound for the new start date, so a task
             // that already began in the past can be edited without moving its start to today. Only
             // when there is no stored task or stored start date does today become the bound.
-            ProjectTask existingProject = GetProjectTaskById(projectTask.Id, UserIdentity.TenantID);
+            ProjectTask existingProjectTask = GetProjectTaskById(projectTask.Id, UserIdentity.TenantID);
 
-            DateTime startDate = (existingProject != null && existingProject.StartDate.HasValue)
-                ? existingProject.StartDate.Value
+            DateTime startDate = (existingProjectTask != null && existingProjectTask.StartDate.HasValue)
+                ? existingProjectTask.StartDate.Value
                 : DateTime.Now;
 
             ValidateProjectTask(projectTask, startDate);
@@ -169,17 +169,17 @@ namespace ProjectManagement.Services
                     throw new ProjectTaskReferredException("You can't delete the project task because it is assigned to employee.");
                 }
 
-                ProjectTask projecTaskdetail = GetProjectTaskById(projectTaskId, tenantId);
+                ProjectTask projectTaskDetail = GetProjectTaskById(projectTaskId, tenantId);
 
-                if (projecTaskdetail == null)
+                if (projectTaskDetail == null)
                 {
                     throw new ArgumentException("Project Task details are not available.");
                 }
                 // The project id is kept before deletion so that the cache for the task's project
                 // can be cleared afterwards.
-                var projectID = projecTaskdetail.ProjectId;
+                var projectID = projectTaskDetail.ProjectId;
 
-                objDal.Delete(new DataDeleteRequest(projectTaskId.ToString(), projecTaskdetail, tenantId));
+                objDal.Delete(new DataDeleteRequest(projectTaskId.ToString(), projectTaskDetail, tenantId));
 
                 ProjectCachingService.RemoveProjectFromCache(projectID, tenantId);
             }

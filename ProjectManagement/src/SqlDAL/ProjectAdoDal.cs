@@ -229,7 +229,7 @@ namespace ProjectManagement.SqlDAL
 
             using (IDataReader dataReader = database.ExecuteReader(command))
             {
-                Dictionary<string, Project> taskDetails = new Dictionary<string, Project>();
+                Dictionary<string, Project> projects = new Dictionary<string, Project>();
                 Project project = null;
                 ProjectTask projectTask = null;
 
@@ -240,7 +240,7 @@ namespace ProjectManagement.SqlDAL
                     string projectId = dataReader["Id"].ToString();
                     // The project is built from the first row it appears in. Later rows for it
                     // only add tasks.
-                    project = taskDetails.ContainsKey(projectId) ? taskDetails[projectId] : GetProjectDetailsFromReader(dataReader);
+                    project = projects.ContainsKey(projectId) ? projects[projectId] : GetProjectDetailsFromReader(dataReader);
 
                     //Projecttask
                     projectTask = GetProjectTaskDetailsFromReader(dataReader);
@@ -249,13 +249,13 @@ namespace ProjectManagement.SqlDAL
                     {
                         project.ProjectTasks.Add(projectTask);
                     }
-                    if (!taskDetails.ContainsKey(projectId))
+                    if (!projects.ContainsKey(projectId))
                     {
-                        taskDetails.Add(projectId, project);
+                        projects.Add(projectId, project);
                     }
                 }
 
-                return taskDetails;
+                return projects;
             }
         }
 
@@ -412,13 +412,13 @@ namespace ProjectManagement.SqlDAL
         }
 
         /// <summary>
-        /// Determines whether [is project referred] [the specified projet id].
+        /// Determines whether [is project referred] [the specified project id].
         /// </summary>
-        /// <param name="projetId">The projet id.</param>
+        /// <param name="projectId">The project id.</param>
         /// <returns>
-        ///   <c>true</c> if [is project referred] [the specified projet id]; otherwise, <c>false</c>.
+        ///   <c>true</c> if [is project referred] [the specified project id]; otherwise, <c>false</c>.
         /// </returns>
-        public bool IsProjectReferred(Guid projetId)
+        public bool IsProjectReferred(Guid projectId)
         {
             // This returns true if at least one task belongs to the project. Callers can use it to
             // refuse deletion.
@@ -426,7 +426,7 @@ namespace ProjectManagement.SqlDAL
             Database database = CelloDbFactory.CreateDataBase(GetConnectionStringName());
             DbCommand command = database.DbProviderFactory.CreateCommand();
             command.CommandText = query;
-            DbHelper.AddParameter("@projectId", projetId, database, command);
+            DbHelper.AddParameter("@projectId", projectId, database, command);
             return Convert.ToInt32(database.ExecuteScalar(command)) > 0;
         }
 

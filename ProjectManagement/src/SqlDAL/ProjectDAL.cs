@@ -193,11 +193,11 @@ namespace ProjectManagement.SqlDAL
         /// <summary>
         /// True while any task still points to the project, which lets callers refuse the delete.
         /// </summary>
-        public bool IsProjectReferred(Guid projetId)
+        public bool IsProjectReferred(Guid projectId)
         {
             using (ProjectManagementModelContext context = GetContext())
             {
-                return context.ProjectTasks.Any(c => c.ProjectId.Equals(projetId));
+                return context.ProjectTasks.Any(c => c.ProjectId.Equals(projectId));
             }
         }
 
